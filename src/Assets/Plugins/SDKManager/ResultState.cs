@@ -1,0 +1,32 @@
+namespace Assets.Plugins.SDKManager
+{
+    /// <summary>
+    /// This only wraps the nested enum; the byte values 0 to 3 may be compared or serialized
+    /// directly.
+    /// </summary>
+    public class ResultState
+    {
+        /// <summary>
+        /// 返回状态
+        /// </summary>
+        public enum State : byte
+        {
+            /// <summary>
+            /// 等待
+            /// </summary>
+            Wait = 0,
+            /// <summary>
+            /// 成功
+            /// </summary>
+            Success = 1,
+            /// <summary>
+            /// 警告
+            /// </summary>
+            Warn = 2,
+            /// <summary>
+            /// 异常
+            /// </summary>
+            Error = 3,
+        }
+    }
+}

@@ -1,0 +1,40 @@
+using UnityEngine;
+using com.game.module.map;
+using com.game.scene2d;
+using com.game.module.scene2d;
+using com.game.cutscene;
+using com.game.data;
+using com.game.vo;
+using com.game.utils;
+using com.game;
+using com.game.manager;
+
+namespace Assets.Plugins
+{
+    public class ShowMapMoveRange : MonoBehaviour
+    {
+        public int MinX;
+        public int MaxX;
+        public int MinY;
+        public int MaxY;
+
+        void OnDrawGizmos()
+        {
+            Gizmos.color = Color.green;
+
+            Gizmos.DrawSphere(this.transform.position, 0.05f);
+
+
+            Vector3 pos1 = this.transform.position;
+
+            BoxCollider2D boxCollider = this.gameObject.GetComponent<BoxCollider2D>();
+            if (boxCollider != null)
+            {
+                MinX = (int)((pos1.x + boxCollider.center.x - boxCollider.size.x / 2) * 1000);
+                MaxX = (int)((pos1.x + boxCollider.center.x + boxCollider.size.x / 2) * 1000);
+                MinY = (int)((pos1.y + boxCollider.center.y - boxCollider.size.y / 2) * 1000);
+                MaxY = (int)((pos1.y + boxCollider.center.y + boxCollider.size.y / 2) * 1000);
+            }
+        }
+    }
+}
