@@ -251,7 +251,7 @@ public class ClientUpdate
                 }else {
                     TextAsset localTxt = versionAsset.assetBundle.mainAsset as TextAsset;
                     string[] localVers = GetVersionString(localTxt.text);
-                    if (localVers.Length == 2)
+                    if (localVers.Length >= 2)
                     {
                         localApkVersion = localVers[0];
                         localAssetVersion = localVers[1];

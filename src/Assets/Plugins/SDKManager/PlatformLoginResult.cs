@@ -25,6 +25,8 @@ namespace Assets.Plugins.SDKManager
         /// is set.
         /// </summary>
         private string _verifyToken;                /* 校验Token */
+        private string _faceUrl;                    /* 头像地址 */
+        private string _nickName;                   /* 昵称 */
 
         public byte Result
         {
@@ -116,6 +118,28 @@ namespace Assets.Plugins.SDKManager
             set
             {
                 _verifyToken = value;
+            }
+        }
+        public string FaceUrl
+        {
+            get
+            {
+                return _faceUrl;
+            }
+            set
+            {
+                _faceUrl = value;
+            }
+        }
+        public string NickName
+        {
+            get
+            {
+                return _nickName;
+            }
+            set
+            {
+                _nickName = value;
             }
         }
     }

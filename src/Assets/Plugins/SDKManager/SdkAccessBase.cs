@@ -19,6 +19,10 @@ namespace Assets.Plugins.SDKManager
 
         private SDKCallback _ReLoginCallback = null;
 
+        private string _loginErrorMsg;
+
+        private SDKCallback _loginFailCallBack = null;
+
         public bool IsReLogin
         {
             get
@@ -40,6 +44,30 @@ namespace Assets.Plugins.SDKManager
             set
             {
                 _ReLoginCallback = value;
+            }
+        }
+
+        public string LoginErrorMsg
+        {
+            get
+            {
+                return _loginErrorMsg;
+            }
+            set
+            {
+                _loginErrorMsg = value;
+            }
+        }
+
+        public SDKCallback LoginFailCallBack
+        {
+            get
+            {
+                return _loginFailCallBack;
+            }
+            set
+            {
+                _loginFailCallBack = value;
             }
         }
 

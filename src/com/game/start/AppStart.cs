@@ -6,6 +6,7 @@ using System.ComponentModel;
 using UnityEngine;
 using System.Diagnostics;
 using Object = UnityEngine.Object;
+using Component = UnityEngine.Component;
 using com.game.SDK;
 
 namespace com.game.start
@@ -134,51 +135,51 @@ namespace com.game.start
 
         public void NotNewVersion(string msg)
         {
-            SDKManager.updateResult.result = 1;
+            SDKManager.updateResult.Result = 1;
         }
 
         public void NotSDCard(string msg)
         {
-            SDKManager.updateResult.result = 3;
-            SDKManager.updateResult.msg = "没有SD卡";
+            SDKManager.updateResult.Result = 3;
+            SDKManager.updateResult.Msg = "没有SD卡";
         }
 
         public void CancelForceUpdate(string msg)
         {
-            SDKManager.updateResult.result = 3;
-            SDKManager.updateResult.msg = "用户取消强制更新,退出游戏";
+            SDKManager.updateResult.Result = 3;
+            SDKManager.updateResult.Msg = "用户取消强制更新,退出游戏";
             Application.Quit();
         }
 
         public void CancelNormalUpdate(string msg)
         {
-            SDKManager.updateResult.result = 2;
-            SDKManager.updateResult.msg = "用户取消普通更新";
+            SDKManager.updateResult.Result = 2;
+            SDKManager.updateResult.Msg = "用户取消普通更新";
         }
 
         public void CheckVersionFailure(string msg)
         {
-            SDKManager.updateResult.result = 2;
-            SDKManager.updateResult.msg = "新版本检测失败";
+            SDKManager.updateResult.Result = 2;
+            SDKManager.updateResult.Msg = "新版本检测失败";
         }
 
         public void NetWorkError(string msg)
         {
-            SDKManager.updateResult.result = 3;
-            SDKManager.updateResult.msg = "网络链接错误";
+            SDKManager.updateResult.Result = 3;
+            SDKManager.updateResult.Msg = "网络链接错误";
         }
 
         public void SsjjsyException(string msg)
         {
-            SDKManager.updateResult.result = 3;
-            SDKManager.updateResult.msg = "更新发生异常";
+            SDKManager.updateResult.Result = 3;
+            SDKManager.updateResult.Msg = "更新发生异常";
         }
 
         public void LoginComplete(string msg)
         {
             string[] info = msg.Split(',');
             SDKManager.UpdateLoginInfo(info[3], info[5], info[0], info[1], info[2], info[4]);
-            SDKManager.loginResult.result = 1;
+            SDKManager.loginResult.Result = 1;
 
             if (SDKManager.isReLogin)
             {
@@ -189,8 +190,8 @@ namespace com.game.start
 
         public void LoginError(string errmsg)
         {
-            SDKManager.loginResult.result = 3;
-            SDKManager.loginResult.msg = "登陆错误：" + errmsg;
+            SDKManager.loginResult.Result = 3;
+            SDKManager.loginResult.Msg = "登陆错误：" + errmsg;
 
             if (SDKManager.isReLogin)
             {
@@ -206,8 +207,8 @@ namespace com.game.start
 
         public void LoginException(string msg)
         {
-            SDKManager.loginResult.result = 3;
-            SDKManager.loginResult.msg = "登陆发生异常：" + msg;
+            SDKManager.loginResult.Result = 3;
+            SDKManager.loginResult.Msg = "登陆发生异常：" + msg;
 
             if (SDKManager.isReLogin)
             {
@@ -218,12 +219,12 @@ namespace com.game.start
 
         public void ReceiveNetWorkType(string content)
         {
-            SDKManager.PhoneInfo.netWorkType = content;
+            SDKManager.PhoneInfo.NetWorkType = content;
         }
 
         public void ReceiveOperator(string content)
         {
-            SDKManager.PhoneInfo.phoneOperator = content;
+            SDKManager.PhoneInfo.PhoneOperator = content;
         }
 
         #endregion
@@ -235,7 +236,7 @@ namespace com.game.start
             if (msg == "normal")
             {
                 SDKInitEnd();
-                SDKManager.updateResult.result = 1;
+                SDKManager.updateResult.Result = 1;
             }
             else if (msg == "force_close")
             {
@@ -247,7 +248,7 @@ namespace com.game.start
         {
             string[] info = msg.Split(',');
             SDKManager.UpdateLoginInfo(info[0], info[1], info[2], "0", string.Empty, string.Empty);
-            SDKManager.loginResult.result = 1;
+            SDKManager.loginResult.Result = 1;
 
             if (SDKManager.isReLogin)
             {
@@ -258,8 +259,8 @@ namespace com.game.start
 
         private void Login91Fail(string msg)
         {
-            SDKManager.loginResult.result = 3;
-            SDKManager.loginResult.msg = "登陆发生错误：" + msg;
+            SDKManager.loginResult.Result = 3;
+            SDKManager.loginResult.Msg = "登陆发生错误：" + msg;
 
             if (SDKManager.isReLogin)
             {
@@ -277,7 +278,7 @@ namespace com.game.start
         {
             string[] info = msg.Split(',');
             SDKManager.UpdateLoginInfo(info[0], info[1], info[1], "0", string.Empty, string.Empty);
-            SDKManager.loginResult.result = 1;
+            SDKManager.loginResult.Result = 1;
 
             if (SDKManager.isReLogin)
             {
@@ -288,8 +289,8 @@ namespace com.game.start
 
         private void Login91GuestFail(string msg)
         {
-            SDKManager.loginResult.result = 3;
-            SDKManager.loginResult.msg = "登陆发生错误：" + msg;
+            SDKManager.loginResult.Result = 3;
+            SDKManager.loginResult.Msg = "登陆发生错误：" + msg;
 
             if (SDKManager.isReLogin)
             {
@@ -337,12 +338,12 @@ namespace com.game.start
         }
         public void SetPictureUrl(string info)
         {
-            SDKManager.loginResult.faceUrl = info;
+            SDKManager.loginResult.FaceUrl = info;
             UnityEngine.Debug.Log("SDKMANAGER"+info);
         }
         public void SetNickName(string name)
         {
-            SDKManager.loginResult.nickName = name;
+            SDKManager.loginResult.NickName = name;
             UnityEngine.Debug.Log("SDKMANAGER" + name);
         }
         #region 腾讯正式渠道包、半测试渠道包和内侧
@@ -350,7 +351,7 @@ namespace com.game.start
         {
             string[] info = msg.Split(',');
             SDKManager.UpdateQQLoginInfo(info[0], info[1], info[2], info[3], info[4], info[5], info[6], info[7],info[8]);
-            SDKManager.loginResult.result = 1;
+            SDKManager.loginResult.Result = 1;
 
             if (SDKManager.isReLogin)
             {
@@ -358,7 +359,7 @@ namespace com.game.start
                 SDKManager.instance.ReLoginCallback();
             }
 
-            if(SDKManager.loginResult.platform=="5")
+            if(SDKManager.loginResult.PlantformName=="5")
             {
                 RunMode = SdkRunMode.RunModeShouQ;
             }
