@@ -39,10 +39,10 @@ public class ClientUpdateTests
             Assert.NotNull(AppStart.MainAssembly.GetType("com.game.Main"));
             int patchRequests = host.Cdn.Count(Host.PatchPath("1.0.0", "1.0.1"));
 
-            host.Offer("1.0.0", "1.0.1", "1.0.1");
             File.WriteAllText(Host.Data + "/stale.txt", "kept");
             host.Start();
-            Assert.True(host.RunUntil(() => AppStart.UpdateFinished && host.Cdn.Count("/Android/Version.assetbundle") == 2));
+            Assert.True(host.RunUntil(() => AppStart.UpdateFinished));
+            Assert.Equal(2, host.Cdn.Count("/Android/Version.assetbundle"));
             Assert.Equal(patchRequests, host.Cdn.Count(Host.PatchPath("1.0.0", "1.0.1")));
             Assert.True(File.Exists(Host.Data + "/stale.txt"));
         }

@@ -39,7 +39,6 @@ public sealed class Host : IDisposable
         Application.platform = platform;
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + Cdn.Port);
-        ResetClient();
         Console.SetOut(output);
         Engine.Reset();
     }
@@ -65,9 +64,10 @@ public sealed class Host : IDisposable
         get { return output.ToString(); }
     }
 
-    /// <summary>The start-up scene's object, as the player makes it.</summary>
+    /// <summary>The start-up scene's object, as the player makes it in a new process.</summary>
     public AppStart Start()
     {
+        ResetClient();
         Engine.Reset();
         return (AppStart)new GameObject("AppStart").AddComponent(typeof(AppStart));
     }
