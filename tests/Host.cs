@@ -141,6 +141,7 @@ public sealed class Host : IDisposable
         Engine.Reset();
         Console.SetOut(console);
         Cdn.Dispose();
+        Directory.Delete(Data, true);
     }
 }
 

@@ -17,7 +17,7 @@ using com.game.start;
 
 public static class Program
 {
-    private const string Usage = "options: [--assets DIR] [--data DIR] [--platform Android|IPhonePlayer|...] [--network wifi|mobile|none] [--seconds N]";
+    private const string Usage = "options: [--data DIR] [--platform Android|IPhonePlayer|...] [--network wifi|mobile|none] [--seconds N]";
 
     public static int Main(string[] args)
     {
@@ -42,7 +42,6 @@ public static class Program
             }
             switch (args[i])
             {
-                case "--assets": Application.dataPath = Path.GetFullPath(value); break;
                 case "--data": Application.persistentDataPath = Path.GetFullPath(value); break;
                 case "--platform": Application.platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), value); break;
                 case "--network":
