@@ -97,19 +97,11 @@ namespace UnityEngine
         }
     }
 
+    // GUI here finds a button by its text, so nothing reads a rect's position.
     public struct Rect
     {
-        public float x;
-        public float y;
-        public float width;
-        public float height;
-
         public Rect(float x, float y, float width, float height)
         {
-            this.x = x;
-            this.y = y;
-            this.width = width;
-            this.height = height;
         }
     }
 
