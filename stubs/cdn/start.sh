@@ -1,11 +1,12 @@
 #!/usr/bin/env bash
 # The start: builds the client, fills and starts the CDN stand-in (nginx from Debian on 127.0.0.1,
-# in place of the game's CDN), then runs the Unity player stand-in (stubs/Player) with http_proxy
-# pointed at it, so that every address the client asks for is served here.
+# in place of the game's CDN), lays the code bundle in the packed app's StreamingAssets, then runs
+# the Unity player stand-in (stubs/Player) with http_proxy pointed at the CDN, so that every address
+# the client asks for is served here.
 #   bash stubs/cdn/start.sh [--apk V] [--assets "V1 V2 ..."] [--port N] [--rate R] [--size KB] [--no-cdn] [player options]
 # --apk: the install package version the CDN offers (default: the packed one).
 # --assets: the asset versions it offers; the server's version file names the last. For each of
-#   them it offers a patch from the packed version and from each earlier offered version.
+#   them it offers a patch from the packed version, from each earlier offered version and from itself.
 # --rate: nginx limit_rate for the patch (for example 50k); --size: the filler data in each patch.
 # --no-cdn: the CDN is stopped. Other options go to the player (--data, --platform, --network, --seconds).
 set -euo pipefail
@@ -29,12 +30,15 @@ out=$(dotnet build stubs/Player -nologo -v q 2>&1) || { echo "$out" >&2; exit 1;
 run=$PWD/.run/cdn
 rm -rf "$run" && mkdir -p "$run/www/Android" "$run/logs"
 { head -c 24 /dev/zero; cat stubs/MainCode/bin/Debug/net48/Assembly-CSharp.dll; head -c 8 /dev/zero; } > "$run/code.assetbundle"
+# The packed app's own code bundle, which a new install loads when its update server is down.
+mkdir -p src/Assets/StreamingAssets/Code && cp "$run/code.assetbundle" src/Assets/StreamingAssets/Code/Assembly-CSharp.assetbundle
 printf 'apk:%s\nassets:%s\n' "$apk" "${assets##* }" > "$run/www/Android/Version.assetbundle"
+cp "$run/www/Android/Version.assetbundle" "$run/www/Android/VersionTest.assetbundle"
 from_versions="$(sed -n 's/^assets://p' "$packed") $assets"
 for to in $assets; do
   mkdir -p "$run/www/Android/${to//./_}"
   for from in $from_versions; do
-    if [[ "$from" < "$to" ]]; then
+    if [[ ! "$to" < "$from" ]]; then  # from itself too: the Windows player asks for it when up to date
       # The same bytes at every start, so that a stopped download can go on from its partial file.
       python3 - "$run/code.assetbundle" "$size" "$run/www/Android/${to//./_}/v${from//./}_v${to//./}.zip" <<'PY'
 import random, sys, zipfile
@@ -46,6 +50,11 @@ with zipfile.ZipFile(out, "w") as patch:
 PY
     fi
   done
+done
+# The same files at every address ClientUpdate asks for: serverURL on each platform (the CDN, the 4399
+# test address, the iPhone, Windows and editor servers), then root (IOS on the iPhone, else Android).
+for dir in res/test/Android res/IOS/IOS download/mobile/Windows/Android download/mobile/Android/Android download/mobile/Ios/Android; do
+  mkdir -p "$(dirname "$run/www/$dir")" && ln -s "$run/www/Android" "$run/www/$dir"
 done
 
 if [ "$cdn" = 1 ]; then
