@@ -285,7 +285,7 @@ public class ClientUpdate
             apkVersionAsset.assetBundle.Unload(true);
             apkVersionAsset.Dispose();
             //检查apk里面的资源和本地的，如果不一样，情况本地资源
-            if (streamingAssetVersion.CompareTo(localAssetVersion) > 0)
+            if (CompareVersion(streamingAssetVersion, localAssetVersion) > 0)
             {
                 if (storeDir.Exists && localAssetVersion != string.Empty)  //非全新安装
                 {
@@ -382,7 +382,7 @@ public class ClientUpdate
 
 		bool apkVersionOk = true;
 		Debug.Log("serverApkVersion:"+serverApkVersion+" streamingApkVersion:"+streamingApkVersion);
-		if(string.Compare(serverApkVersion,streamingApkVersion,StringComparison.Ordinal) > 0)
+		if(CompareVersion(serverApkVersion,streamingApkVersion) > 0)
 		{
 			if(Application.platform == RuntimePlatform.Android)
 			{
@@ -400,7 +400,7 @@ public class ClientUpdate
             serverAssetVersion = ServerAssetVersionForTest;
         }
         
-		int versionCompare = string.Compare(serverAssetVersion, localAssetVersion, StringComparison.Ordinal);
+		int versionCompare = CompareVersion(serverAssetVersion, localAssetVersion);
 		
 		if(apkVersionOk)
 		{
@@ -413,7 +413,23 @@ public class ClientUpdate
 				localPatchUrl = Application.persistentDataPath + "/" + updatePatch;
 
 				// 获取文件大小
-				int totalDownloadSize = GetTotalPatchSize();
+				int totalDownloadSize;
+				try
+				{
+					totalDownloadSize = GetTotalPatchSize();
+				}
+				catch (WebException ex)
+				{
+					Debug.LogError("获取更新包失败:" + ex.Message);
+					serverversionAsset.assetBundle.Unload(true);
+					serverversionAsset.Dispose();
+					view.SetInfo(LanguageManager.GetWord("UpdateView.ServerFail"));
+					updateFinish = true;
+					if (call != null) {
+						call();
+					}
+					yield break;
+				}
 				view.setSize(totalDownloadSize);
 				int lastDownloadSize = GetLastDownLoadSize();
 				view.SetInitDownLoad(lastDownloadSize, totalDownloadSize);
@@ -490,6 +506,19 @@ public class ClientUpdate
         }
         Debug.Log("assetsName path is: " + assetsPath);
         return assetsPath;
+    }
+
+    /// <summary>
+    /// 按数字比较版本号（1.0.10 比 1.0.9 新）；不是版本号时按字符比较
+    /// </summary>
+    static int CompareVersion(string a, string b)
+    {
+        Version versionA, versionB;
+        if (Version.TryParse(a, out versionA) && Version.TryParse(b, out versionB))
+        {
+            return versionA.CompareTo(versionB);
+        }
+        return string.Compare(a, b, StringComparison.Ordinal);
     }
 
     static string[] GetLineString(string str)

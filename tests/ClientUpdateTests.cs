@@ -76,6 +76,33 @@ public class ClientUpdateTests
     }
 
     [Fact]
+    public void MissingPatchShowsTheServerFailureAndLoadsTheMainCode()
+    {
+        using (Host host = new Host())
+        {
+            File.WriteAllText(Host.Data + "/Version.assetbundle", "apk:1.0.0\nassets:1.0.1");
+            Host.UnpackedCode();
+            host.Offer("1.0.0", "1.0.2", "1.0.0");
+            host.Start();
+            Assert.True(host.RunUntil(host.MainStarted));
+            Assert.Contains("[labelLoading] 无法连接更新服务器", host.Text);
+        }
+    }
+
+    [Fact]
+    public void ATwoDigitVersionPartIsNewerThanAOneDigitOne()
+    {
+        using (Host host = new Host())
+        {
+            File.WriteAllText(Host.Data + "/Version.assetbundle", "apk:1.0.0\nassets:1.0.9");
+            host.Offer("1.0.0", "1.0.10", "1.0.9");
+            host.Start();
+            Assert.True(host.RunUntil(() => AppStart.UpdateFinished));
+            Assert.NotEqual(0, host.Cdn.Count(Host.PatchPath("1.0.9", "1.0.10")));
+        }
+    }
+
+    [Fact]
     public void NewInstallPackageOnAndroidStopsTheUpdateAndItsButtonOpensTheAddress()
     {
         using (Host host = new Host())
@@ -135,6 +162,32 @@ public class ClientUpdateTests
             host.Start();
             Assert.True(host.RunUntil(host.MainStarted));
             Assert.Contains(host.Cdn.Requests, r => r.StartsWith(Host.PatchPath("1.0.0", "1.0.1") + " " + done + "-"));
+        }
+    }
+
+    [Fact]
+    public void ACutDownloadFinishesOnceFromItsPartialFileAndNotAtAllAtTheRetryLimit()
+    {
+        using (Host host = new Host())
+        {
+            host.Offer("1.0.0", "1.0.1", "1.0.0", 64);
+            string path = Host.PatchPath("1.0.0", "1.0.1"), local = Host.Data + "/v100_v101.zip";
+            int finished = 0;
+            Assets.Plugins.ThreadDownloadPoint download = new Assets.Plugins.ThreadDownloadPoint
+            {
+                updatePatchUrl = "http://127.0.0.1:" + host.Cdn.Port + path, localPatchUrl = local, updateCallback = () => finished++
+            };
+            host.Cdn.Cut = 1;
+            download.DownloadFileBreakPoint();
+            Assert.Equal(1, finished);
+            Assert.Equal(host.Cdn.Files[path], File.ReadAllBytes(local));
+
+            File.Delete(local);
+            host.Cdn.Cut = int.MaxValue;
+            typeof(Assets.Plugins.ThreadDownloadPoint).GetField("_tryTimes", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(download, 99);
+            download.DownloadFileBreakPoint();
+            Assert.Equal(1, finished);
+            Assert.Equal(download.DownLoadError, download.UpdateStatu);
         }
     }
 

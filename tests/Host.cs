@@ -146,13 +146,15 @@ public sealed class Host : IDisposable
 }
 
 /// <summary>The CDN: serves its files by path to proxy requests, with byte ranges, and keeps each
-/// request line and range. Delay slows each 4 KB sent.</summary>
+/// request line and range. Delay slows each 4 KB sent; Cut is how many ranged answers stop halfway,
+/// closing the connection.</summary>
 public sealed class Cdn : IDisposable
 {
     private readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
     public readonly ConcurrentDictionary<string, byte[]> Files = new ConcurrentDictionary<string, byte[]>();
     public readonly ConcurrentQueue<string> Requests = new ConcurrentQueue<string>();
     public int Delay;
+    public int Cut;
 
     public Cdn()
     {
@@ -206,25 +208,31 @@ public sealed class Cdn : IDisposable
                 int from = range == null ? 0 : int.Parse(range.Split('-')[0]);
                 if (!Files.TryGetValue(path, out file))
                 {
-                    Send(stream, "404 Not Found", new byte[0]);
+                    Send(stream, "404 Not Found", new byte[0], 0);
                 }
                 else
                 {
-                    Send(stream, range == null ? "200 OK" : "206 Partial Content", file.Skip(from).ToArray());
+                    byte[] body = file.Skip(from).ToArray();
+                    bool cut = range != null && Cut > 0 && Cut-- > 0;
+                    Send(stream, range == null ? "200 OK" : "206 Partial Content", body, cut ? body.Length / 2 : body.Length);
+                    if (cut)
+                    {
+                        return;
+                    }
                 }
             }
         }
     }
 
-    private void Send(Stream stream, string status, byte[] body)
+    private void Send(Stream stream, string status, byte[] body, int length)
     {
         try
         {
             byte[] headBytes = Encoding.ASCII.GetBytes("HTTP/1.1 " + status + "\r\nContent-Length: " + body.Length + "\r\n\r\n");
             stream.Write(headBytes, 0, headBytes.Length);
-            for (int sent = 0; sent < body.Length; sent += 4096)
+            for (int sent = 0; sent < length; sent += 4096)
             {
-                stream.Write(body, sent, Math.Min(4096, body.Length - sent));
+                stream.Write(body, sent, Math.Min(4096, length - sent));
                 Thread.Sleep(Delay);
             }
         }

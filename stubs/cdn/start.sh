@@ -38,7 +38,7 @@ from_versions="$(sed -n 's/^assets://p' "$packed") $assets"
 for to in $assets; do
   mkdir -p "$run/www/Android/${to//./_}"
   for from in $from_versions; do
-    if [[ ! "$to" < "$from" ]]; then  # from itself too: the Windows player asks for it when up to date
+    if [ "$(printf '%s\n' "$from" "$to" | sort -V | tail -1)" = "$to" ]; then  # from itself too: the Windows player asks for it when up to date
       # The same bytes at every start, so that a stopped download can go on from its partial file.
       python3 - "$run/code.assetbundle" "$size" "$run/www/Android/${to//./_}/v${from//./}_v${to//./}.zip" <<'PY'
 import random, sys, zipfile

@@ -55,21 +55,22 @@ namespace Assets.Plugins
                         downloadSize = localLength;
                     }
                 }
+                bool finished = true;
                 HttpWebRequest request1 = (HttpWebRequest)WebRequest.Create(_url);
                 request1.AllowAutoRedirect = true;
                 if (remoteLength > 0)
                 {
                     request1.AddRange((int)localLength, (int)(localLength + remoteLength));
                     HttpWebResponse response1 = (HttpWebResponse)request1.GetResponse();
-                    //获取下载的内容
-                    ReadBytesFromResponse(updatePatchUrl, response1, localLength, remoteLength, totalLength, localPatchUrl, null);
+                    //获取下载的内容；读取失败时它已重试，成功的重试自己回调，这里不再回调
+                    finished = ReadBytesFromResponse(updatePatchUrl, response1, localLength, remoteLength, totalLength, localPatchUrl, null);
                     response1.Close();
                 }
                 request1.Abort();
 
 
 
-                if (updateCallback != null)
+                if (finished && updateCallback != null)
                 {
                    
                     updateCallback();
@@ -96,9 +97,9 @@ namespace Assets.Plugins
 
 
         /// <summary>
-        /// 从HttpWebResponse中读取数据
+        /// 从HttpWebResponse中读取数据：读完返回true；失败时在这里重试并返回false
         /// </summary>
-        private void ReadBytesFromResponse(string requestURL, WebResponse response, long allFilePointer, long length, long totalSize, string fileName, UpdateView view)
+        private bool ReadBytesFromResponse(string requestURL, WebResponse response, long allFilePointer, long length, long totalSize, string fileName, UpdateView view)
         {
             try
             {
@@ -143,6 +144,11 @@ namespace Assets.Plugins
 
                     } while (currentReadCount != 0);
                 }
+                if (readBytesLength < length)//连接提前结束，没有读完
+                {
+                    throw new IOException("下载中断");
+                }
+                return true;
             }
             catch (Exception ex)//当前异常，说明下载出现了问题，重启线程下载
             {
@@ -159,6 +165,7 @@ namespace Assets.Plugins
                 {
                     DownloadFileBreakPoint();
                 }
+                return false;
             }
 
 

@@ -113,13 +113,15 @@ namespace com.game.start
 					Type gameJoy = gameAssembly.GetType("GameJoySDK");
 					var gameJoyCom = gameObject.AddComponent(gameJoy) as Component;
 					UnityEngine.Debug.Log("gameObject.AddComponent(type) gameJoyCom == null " + (gameJoyCom == null));
-
-                    bundle.Unload(true);
-                    www.Dispose();
                 }
                 catch (System.Exception e)
                 {
                     UnityEngine.Debug.Log("Exception" + e.StackTrace);
+                }
+                finally
+                {
+                    bundle.Unload(true);
+                    www.Dispose();
                 }
             }
         }
