@@ -213,10 +213,11 @@ public sealed class Cdn : IDisposable
                 else
                 {
                     byte[] body = file.Skip(from).ToArray();
-                    bool cut = range != null && Cut > 0 && Cut-- > 0;
+                    bool cut = range != null && Cut > 0;
                     Send(stream, range == null ? "200 OK" : "206 Partial Content", body, cut ? body.Length / 2 : body.Length);
                     if (cut)
                     {
+                        Cut--;
                         return;
                     }
                 }
