@@ -6,8 +6,8 @@ using System.ComponentModel;
 using UnityEngine;
 using System.Diagnostics;
 using Object = UnityEngine.Object;
-using Component = UnityEngine.Component;
 using com.game.SDK;
+using Assets.Plugins.SDKManager;
 
 namespace com.game.start
 {
@@ -107,11 +107,11 @@ namespace com.game.start
                     MainAssembly = gameAssembly;
                     UnityEngine.Debug.Log("load main: assembly == null " + (gameAssembly == null));
                     Type type = gameAssembly.GetType("com.game.Main");
-                    var com = gameObject.AddComponent(type) as Component;
+                    var com = gameObject.AddComponent(type);
                     UnityEngine.Debug.Log("gameObject.AddComponent(type) main == null " + (com == null));
 
 					Type gameJoy = gameAssembly.GetType("GameJoySDK");
-					var gameJoyCom = gameObject.AddComponent(gameJoy) as Component;
+					var gameJoyCom = gameObject.AddComponent(gameJoy);
 					UnityEngine.Debug.Log("gameObject.AddComponent(type) gameJoyCom == null " + (gameJoyCom == null));
                 }
                 catch (System.Exception e)
@@ -137,43 +137,43 @@ namespace com.game.start
 
         public void NotNewVersion(string msg)
         {
-            SDKManager.updateResult.Result = 1;
+            SDKManager.updateResult.Result = (byte)ResultState.State.Success;
         }
 
         public void NotSDCard(string msg)
         {
-            SDKManager.updateResult.Result = 3;
+            SDKManager.updateResult.Result = (byte)ResultState.State.Error;
             SDKManager.updateResult.Msg = "没有SD卡";
         }
 
         public void CancelForceUpdate(string msg)
         {
-            SDKManager.updateResult.Result = 3;
+            SDKManager.updateResult.Result = (byte)ResultState.State.Error;
             SDKManager.updateResult.Msg = "用户取消强制更新,退出游戏";
             Application.Quit();
         }
 
         public void CancelNormalUpdate(string msg)
         {
-            SDKManager.updateResult.Result = 2;
+            SDKManager.updateResult.Result = (byte)ResultState.State.Warn;
             SDKManager.updateResult.Msg = "用户取消普通更新";
         }
 
         public void CheckVersionFailure(string msg)
         {
-            SDKManager.updateResult.Result = 2;
+            SDKManager.updateResult.Result = (byte)ResultState.State.Warn;
             SDKManager.updateResult.Msg = "新版本检测失败";
         }
 
         public void NetWorkError(string msg)
         {
-            SDKManager.updateResult.Result = 3;
+            SDKManager.updateResult.Result = (byte)ResultState.State.Error;
             SDKManager.updateResult.Msg = "网络链接错误";
         }
 
         public void SsjjsyException(string msg)
         {
-            SDKManager.updateResult.Result = 3;
+            SDKManager.updateResult.Result = (byte)ResultState.State.Error;
             SDKManager.updateResult.Msg = "更新发生异常";
         }
 
@@ -181,7 +181,7 @@ namespace com.game.start
         {
             string[] info = msg.Split(',');
             SDKManager.UpdateLoginInfo(info[3], info[5], info[0], info[1], info[2], info[4]);
-            SDKManager.loginResult.Result = 1;
+            SDKManager.loginResult.Result = (byte)ResultState.State.Success;
 
             if (SDKManager.isReLogin)
             {
@@ -192,7 +192,7 @@ namespace com.game.start
 
         public void LoginError(string errmsg)
         {
-            SDKManager.loginResult.Result = 3;
+            SDKManager.loginResult.Result = (byte)ResultState.State.Error;
             SDKManager.loginResult.Msg = "登陆错误：" + errmsg;
 
             if (SDKManager.isReLogin)
@@ -209,7 +209,7 @@ namespace com.game.start
 
         public void LoginException(string msg)
         {
-            SDKManager.loginResult.Result = 3;
+            SDKManager.loginResult.Result = (byte)ResultState.State.Error;
             SDKManager.loginResult.Msg = "登陆发生异常：" + msg;
 
             if (SDKManager.isReLogin)
@@ -238,7 +238,7 @@ namespace com.game.start
             if (msg == "normal")
             {
                 SDKInitEnd();
-                SDKManager.updateResult.Result = 1;
+                SDKManager.updateResult.Result = (byte)ResultState.State.Success;
             }
             else if (msg == "force_close")
             {
@@ -250,7 +250,7 @@ namespace com.game.start
         {
             string[] info = msg.Split(',');
             SDKManager.UpdateLoginInfo(info[0], info[1], info[2], "0", string.Empty, string.Empty);
-            SDKManager.loginResult.Result = 1;
+            SDKManager.loginResult.Result = (byte)ResultState.State.Success;
 
             if (SDKManager.isReLogin)
             {
@@ -261,7 +261,7 @@ namespace com.game.start
 
         private void Login91Fail(string msg)
         {
-            SDKManager.loginResult.Result = 3;
+            SDKManager.loginResult.Result = (byte)ResultState.State.Error;
             SDKManager.loginResult.Msg = "登陆发生错误：" + msg;
 
             if (SDKManager.isReLogin)
@@ -280,7 +280,7 @@ namespace com.game.start
         {
             string[] info = msg.Split(',');
             SDKManager.UpdateLoginInfo(info[0], info[1], info[1], "0", string.Empty, string.Empty);
-            SDKManager.loginResult.Result = 1;
+            SDKManager.loginResult.Result = (byte)ResultState.State.Success;
 
             if (SDKManager.isReLogin)
             {
@@ -291,7 +291,7 @@ namespace com.game.start
 
         private void Login91GuestFail(string msg)
         {
-            SDKManager.loginResult.Result = 3;
+            SDKManager.loginResult.Result = (byte)ResultState.State.Error;
             SDKManager.loginResult.Msg = "登陆发生错误：" + msg;
 
             if (SDKManager.isReLogin)
@@ -353,7 +353,7 @@ namespace com.game.start
         {
             string[] info = msg.Split(',');
             SDKManager.UpdateQQLoginInfo(info[0], info[1], info[2], info[3], info[4], info[5], info[6], info[7],info[8]);
-            SDKManager.loginResult.Result = 1;
+            SDKManager.loginResult.Result = (byte)ResultState.State.Success;
 
             if (SDKManager.isReLogin)
             {
