@@ -13,7 +13,7 @@ namespace Assets.Plugins
         void Start()
         {
             Type skilltype = AppStart.MainAssembly.GetType("com.game.SkillLogic.ButterflySkill");
-            Component skillCom = gameObject.AddComponent(skilltype);
+            gameObject.AddComponent(skilltype);
         }
     }
 }

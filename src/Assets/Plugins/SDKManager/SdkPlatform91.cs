@@ -268,8 +268,6 @@ namespace Assets.Plugins.SDKManager
         {
             if (Application.platform == RuntimePlatform.Android)
             {
-                AndroidJavaClass jc = new AndroidJavaClass(UnityPlayer);
-                AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>(CurrentActivity);
                 SDK91Pay(money + "", money + "", productId + "", productId + "钻石", 1 + "", serverId, "充值成功!");
             }
         }
