@@ -19,15 +19,15 @@ namespace Assets.Plugins
             Gizmos.DrawSphere(this.transform.position, 0.05f);
 
 
-            Vector3 pos1 = this.transform.position;
+            Vector3 pos = this.transform.position;
 
             BoxCollider2D boxCollider = this.gameObject.GetComponent<BoxCollider2D>();
             if (boxCollider != null)
             {
-                MinX = (int)((pos1.x + boxCollider.center.x - boxCollider.size.x / 2) * 1000);
-                MaxX = (int)((pos1.x + boxCollider.center.x + boxCollider.size.x / 2) * 1000);
-                MinY = (int)((pos1.y + boxCollider.center.y - boxCollider.size.y / 2) * 1000);
-                MaxY = (int)((pos1.y + boxCollider.center.y + boxCollider.size.y / 2) * 1000);
+                MinX = (int)((pos.x + boxCollider.center.x - boxCollider.size.x / 2) * 1000);
+                MaxX = (int)((pos.x + boxCollider.center.x + boxCollider.size.x / 2) * 1000);
+                MinY = (int)((pos.y + boxCollider.center.y - boxCollider.size.y / 2) * 1000);
+                MaxY = (int)((pos.y + boxCollider.center.y + boxCollider.size.y / 2) * 1000);
             }
         }
     }

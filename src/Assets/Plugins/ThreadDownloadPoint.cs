@@ -56,17 +56,17 @@ namespace Assets.Plugins
                     }
                 }
                 bool finished = true;
-                HttpWebRequest request1 = (HttpWebRequest)WebRequest.Create(_url);
-                request1.AllowAutoRedirect = true;
+                HttpWebRequest rangeRequest = (HttpWebRequest)WebRequest.Create(_url);
+                rangeRequest.AllowAutoRedirect = true;
                 if (remoteLength > 0)
                 {
-                    request1.AddRange((int)localLength, (int)(localLength + remoteLength));
-                    HttpWebResponse response1 = (HttpWebResponse)request1.GetResponse();
+                    rangeRequest.AddRange((int)localLength, (int)(localLength + remoteLength));
+                    HttpWebResponse rangeResponse = (HttpWebResponse)rangeRequest.GetResponse();
                     //获取下载的内容；读取失败时它已重试，成功的重试自己回调，这里不再回调
-                    finished = ReadBytesFromResponse(updatePatchUrl, response1, localLength, remoteLength, totalLength, localPatchUrl, null);
-                    response1.Close();
+                    finished = ReadBytesFromResponse(updatePatchUrl, rangeResponse, localLength, remoteLength, totalLength, localPatchUrl, null);
+                    rangeResponse.Close();
                 }
-                request1.Abort();
+                rangeRequest.Abort();
 
 
 
