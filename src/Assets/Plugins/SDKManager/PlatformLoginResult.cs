@@ -5,25 +5,13 @@ namespace Assets.Plugins.SDKManager
     /// </summary>
     public class PlatformLoginResult
     {
-        /// <summary>
-        /// Only 0 and 1 have a meaning here; any other byte is stored as given, so callers should
-        /// test for 1 rather than for non-zero.
-        /// </summary>
         private byte _result;                       /* 是否登陆成功 0：失败  1：成功 */
         private string _msg;                        /* 返回信息 */
         private string _plantformName;              /* 平台名称 */
-        /// <summary>
-        /// The timestamp and signature stay strings and are passed on exactly as received; no check
-        /// is made against them here.
-        /// </summary>
         private string _timeStamp;                  /* 时间戳 */
         private string _signStr;                    /* 签名 */
         private string _suid;                       /* 平台账户ID */
         private string _targetServer;               /* 目标服 */
-        /// <summary>
-        /// A new instance has Result 0, which reads as failure, and every string is null until it
-        /// is set.
-        /// </summary>
         private string _verifyToken;                /* 校验Token */
         private string _faceUrl;                    /* 头像地址 */
         private string _nickName;                   /* 昵称 */
@@ -50,10 +38,6 @@ namespace Assets.Plugins.SDKManager
                 _msg = value;
             }
         }
-        /// <summary>
-        /// The member name keeps the spelling Plantform, and any code that binds to it by name must
-        /// match it.
-        /// </summary>
         public string PlantformName
         {
             get

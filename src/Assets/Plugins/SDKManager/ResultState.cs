@@ -1,9 +1,5 @@
 namespace Assets.Plugins.SDKManager
 {
-    /// <summary>
-    /// This only wraps the nested enum; the byte values 0 to 3 may be compared or serialized
-    /// directly.
-    /// </summary>
     public class ResultState
     {
         /// <summary>

@@ -2,19 +2,11 @@ namespace Assets.Plugins.SDKManager
 {
     public class SdkAccessBase
     {
-        /// <summary>
-        /// These name the Android Java class and static field through which the current activity is
-        /// reached.
-        /// </summary>
         public const string UnityPlayer = "com.unity3d.player.UnityPlayer";
         public const string CurrentActivity = "currentActivity";
 
         public delegate void SDKCallback();
 
-        /// <summary>
-        /// Both re-login fields start cleared; the only place in this class that sets them is
-        /// ReLogin.
-        /// </summary>
         private bool _isReLogin = false;
 
         private SDKCallback _ReLoginCallback = null;
@@ -71,10 +63,6 @@ namespace Assets.Plugins.SDKManager
             }
         }
 
-        /// <summary>
-        /// Each hook does nothing by default, so a platform subclass overrides only the ones it
-        /// needs.
-        /// </summary>
         public virtual void Init()
         {
 
@@ -94,10 +82,6 @@ namespace Assets.Plugins.SDKManager
         {
         }
 
-		/// <summary>
-		/// This records the request and keeps the callback but never invokes it, so an override or
-		/// caller must run it and reset IsReLogin.
-		/// </summary>
 		public virtual void ReLogin(SDKCallback loginCallback)
         {
             IsReLogin = true;
