@@ -183,7 +183,7 @@ namespace Assets.Plugins.SDKManager
         {
             if (Application.platform == RuntimePlatform.Android)
             {
-                SDKPay(serverId, money, "diamond");
+                SDKPay(serverId, money, PayType.Diamond);
             }
         }
 
